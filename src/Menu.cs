@@ -337,11 +337,10 @@ namespace BrariTro.TextureMenu
 		private int SelectionMove(int selectionMove, int selectedIndex)
 		{
 			// The remainder keeps C#'s sign, so only a step past the start goes negative; for
-			// Count 5, index 0 and step -1 the sum is -1 and the result is 5 + -1 = 4. Steps
-			// larger than Count in magnitude are not brought back into range by this branch.
+			// Count 5, index 1 and step -2 the remainder is -1 and the result is 5 + -1 = 4.
 			int si = (selectedIndex + selectionMove) % MenuItems.Count;
 			if (si < 0) {
-				si = MenuItems.Count + selectionMove;
+				si = MenuItems.Count + si;
 			}
 			return si;
 		}
