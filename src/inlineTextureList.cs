@@ -1,5 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using BrariTro.Episode1.Configuration;
 using BrariTro.Util;
@@ -10,6 +11,14 @@ namespace BrariTro.TextureMenu
     public class InlineTextureList : InlineList<ModelPreset>
     {
 
+        public override void LoadContent(ContentManager loader, MenuManager mm)
+        {
+            // The presets' previews are loaded before base marks the item as loaded, because base
+            // sets ContentLoaded.
+            if (!ContentLoaded && HasValues)
+                Options.ForEach(preset => preset.LoadContent(loader, mm));
+            base.LoadContent(loader, mm);
+        }
 
         internal override void DrawItem(SpriteBatch spriteBatch, Color tint)
         {
