@@ -719,10 +719,6 @@ namespace BrariTro.TextureMenu
 			menu.GraphicsDevice = graphicsDevice;
 			menu.SpriteBatch = spriteBatch;
 			menu.SetOldSize();
-			// The value stored in the XML is halved on every load, so saving and loading again
-			// halves it again. An odd value rounds down, and a stored 1 becomes 0, which makes
-			// NextMenu divide by zero.
-			menu.MoveCoefficient = menu.MoveCoefficient / 2;
 			menu.LoadContent(loader);
 			return menu;
 		}
@@ -787,9 +783,11 @@ namespace BrariTro.TextureMenu
 			// Paths are stored relative to the content folder, because that is how LoadScreen
 			// resolves them on the next load.
 			MenuPaths = Menus.Values.Select(itm => Path.Combine(relativeFolder, itm.Name + ".xml")).ToArray();
-			PopupPaths = PopUps.Values.Select(itm => Path.Combine(relativeFolder, itm.Name + ".xml"))
+			// The message box is left out: LoadContent always reads it from MessageBoxPath.
+			var popups = PopUps.Values.Where(itm => itm.Name != "MessageBox").ToList();
+			PopupPaths = popups.Select(itm => Path.Combine(relativeFolder, itm.Name + ".xml"))
 				.ToArray();
-			foreach (var item in Menus.Values)
+			foreach (var item in Menus.Values.Concat(popups))
 			{
 				item.SerializeXML(folder);
 			}
