@@ -127,9 +127,8 @@ public String TexturePath
 
 		public override void Resized(double ratioX, double ratioY, MenuManager mm)
 		{
-			// Bounds are not recomputed here, so textureBounds keeps the old size until Move or a
-			// new Texture.
 			base.Resized(ratioX, ratioY, mm);
+			ComputeTextureBounds();
 			
 
 		}
