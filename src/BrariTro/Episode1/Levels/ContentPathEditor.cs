@@ -49,9 +49,7 @@ namespace BrariTro.Episode1.Levels
 			i = filename.LastIndexOf("Content");
 			if (i >= 0)
 				filename = filename.Substring(i + 8);
-			// String is immutable and the result is not assigned, so this leaves the filename
-			// unchanged.
-			filename.TrimStart('\\');
+			filename = filename.TrimStart('\\');
 			i = filename.LastIndexOf(".xnb");
 			if (i >= 0)
 				filename = filename.Substring(0,i);
