@@ -95,8 +95,10 @@ namespace BrariTro.TextureMenu
 			set { bounds = value; }
 		}
 		/// <summary>
-		/// Backing field for ContentLoaded.
+		/// Backing field for ContentLoaded. Not copied by Clone, so a copy and the items inside it
+		/// load their content again.
 		/// </summary>
+		[NonSerialized]
 		private bool loaded;
 
 		/// <summary>

@@ -87,11 +87,14 @@ namespace BrariTro.Episode1.Configuration
 	/// <summary>
 	/// One mesh-to-texture mapping; Path and MeshId go to XML, the loaded texture does not.
 	/// </summary>
+	[Serializable]
 	public class TextureItem : ILoadable
 	{
 		private String path;
 		private String meshId;
+		[NonSerialized]
 		private Texture2D texture;
+		[NonSerialized]
 		private bool contentLoaded;
 
 		[Category("Path")]
@@ -175,6 +178,7 @@ public string Path
 
 		private ModelPresetType presetType;
 		private List<TextureItem> textures;
+		[NonSerialized]
 		private bool contentLoaded;
 
 		[XmlAttribute]
