@@ -39,7 +39,9 @@ namespace TextureMenu.Tests
 				paths.Append("<Path>" + Save(menu) + "</Path>");
 			if (!managerXml.Contains("<BackgroundLayers>"))
 				managerXml += "<BackgroundLayers />";
-			string xml = "<MenuManager><BaseWidth>800</BaseWidth><BaseHeight>480</BaseHeight><MoveCoefficient>8</MoveCoefficient><MenuPaths>" + paths + "</MenuPaths>" + managerXml + "</MenuManager>";
+			if (!managerXml.StartsWith("<MoveCoefficient>"))
+				managerXml = "<MoveCoefficient>8</MoveCoefficient>" + managerXml;
+			string xml = "<MenuManager><BaseWidth>800</BaseWidth><BaseHeight>480</BaseHeight><MenuPaths>" + paths + "</MenuPaths>" + managerXml + "</MenuManager>";
 			using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(xml)))
 				Manager = MenuManager.Load(stream, Game, Game.GraphicsDevice, new SpriteBatch(Game.GraphicsDevice), Game.Content);
 		}
