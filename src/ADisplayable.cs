@@ -205,8 +205,8 @@ namespace BrariTro.TextureMenu
 			// The copy goes through ObjectCopier, so fields marked NonSerialized, such as textures
 			// and fonts, are not carried over and must be reloaded below.
 			ADisplayable item = ObjectCopier.Clone(this);
-			// Must be reset before LoadContent, since the copied flag would otherwise be true and
-			// make LoadContent skip reloading the textures the copy lacks.
+			// The loaded flag is not copied either, so LoadContent reloads the textures the copy
+			// lacks.
 			item.ContentLoaded = false;
 			// Owner is NonSerialized, so the copy would otherwise have no parent menu and fail
 			// when drawing selection.

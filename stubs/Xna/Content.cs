@@ -26,7 +26,7 @@ namespace Microsoft.Xna.Framework
 
 namespace Microsoft.Xna.Framework.Content
 {
-	public class ContentManager : IDisposable
+	public class ContentManager
 	{
 		public ContentManager(string rootDirectory)
 		{
@@ -57,7 +57,5 @@ namespace Microsoft.Xna.Framework.Content
 				throw new NotSupportedException(typeof(T).Name);
 			return (T)asset;
 		}
-
-		public void Dispose() { }
 	}
 }

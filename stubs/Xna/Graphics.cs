@@ -7,9 +7,9 @@ using System.Xml.Linq;
 
 namespace Microsoft.Xna.Framework.Graphics
 {
-	public enum SpriteSortMode { Deferred, Immediate, Texture, BackToFront, FrontToBack }
+	public enum SpriteSortMode { Deferred, BackToFront }
 
-	public enum SpriteEffects { None, FlipHorizontally, FlipVertically }
+	public enum SpriteEffects { None }
 
 	public class BlendState
 	{
@@ -57,18 +57,11 @@ namespace Microsoft.Xna.Framework.Graphics
 	public class DrawCall
 	{
 		public Texture2D Texture;
-		public SpriteFont Font;
 		public string Text;
 		public Rectangle Rectangle;
 		public Vector2 Position;
 		public Color Color;
 		public float Rotation;
-		public float Scale;
-
-		public override string ToString()
-		{
-			return Text ?? string.Format("{0} {1} {2}", Texture.Name, Rectangle, Color);
-		}
 	}
 
 	public class GraphicsDevice
@@ -100,12 +93,10 @@ namespace Microsoft.Xna.Framework.Graphics
 	{
 		public Texture2D(GraphicsDevice graphicsDevice, int width, int height)
 		{
-			GraphicsDevice = graphicsDevice;
 			Width = width;
 			Height = height;
 		}
 
-		public GraphicsDevice GraphicsDevice { get; private set; }
 		public int Width { get; private set; }
 		public int Height { get; private set; }
 		public string Name { get; set; }
@@ -176,7 +167,7 @@ namespace Microsoft.Xna.Framework.Graphics
 		}
 	}
 
-	public class SpriteBatch : IDisposable
+	public class SpriteBatch
 	{
 		public SpriteBatch(GraphicsDevice graphicsDevice)
 		{
@@ -204,7 +195,7 @@ namespace Microsoft.Xna.Framework.Graphics
 				throw new ArgumentNullException("texture");
 			if (texture.IsDisposed)
 				throw new ObjectDisposedException("texture");
-			GraphicsDevice.Drawn.Add(new DrawCall { Texture = texture, Rectangle = destinationRectangle, Color = color, Rotation = rotation, Scale = 1 });
+			GraphicsDevice.Drawn.Add(new DrawCall { Texture = texture, Rectangle = destinationRectangle, Color = color, Rotation = rotation });
 		}
 
 		public void DrawString(SpriteFont spriteFont, string text, Vector2 position, Color color,
@@ -214,9 +205,7 @@ namespace Microsoft.Xna.Framework.Graphics
 				throw new ArgumentNullException("spriteFont");
 			if (text == null)
 				throw new ArgumentNullException("text");
-			GraphicsDevice.Drawn.Add(new DrawCall { Font = spriteFont, Text = text, Position = position, Color = color, Rotation = rotation, Scale = scale });
+			GraphicsDevice.Drawn.Add(new DrawCall { Text = text, Position = position, Color = color, Rotation = rotation });
 		}
-
-		public void Dispose() { }
 	}
 }

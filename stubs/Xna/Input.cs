@@ -7,7 +7,7 @@ namespace Microsoft.Xna.Framework.Input
 {
 	public enum Keys
 	{
-		None = 0, Back = 8, Tab = 9, Enter = 13, CapsLock = 20, Escape = 27, Space = 32,
+		None = 0, Back = 8, Enter = 13, CapsLock = 20, Escape = 27, Space = 32,
 		Left = 37, Up = 38, Right = 39, Down = 40, Delete = 46,
 		D0 = 48, D1, D2, D3, D4, D5, D6, D7, D8, D9,
 		A = 65, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
