@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Xml.Linq;
 
 namespace Microsoft.Xna.Framework.Graphics
@@ -144,19 +145,11 @@ namespace Microsoft.Xna.Framework.Graphics
 		internal static SpriteFont FromDescription(string path)
 		{
 			XDocument doc = XDocument.Load(path);
-			XElement spacing = FirstOrNull(doc, "Spacing");
 			return new SpriteFont
 			{
-				Size = float.Parse(FirstOrNull(doc, "Size").Value, System.Globalization.CultureInfo.InvariantCulture),
-				Spacing = spacing == null ? 0 : float.Parse(spacing.Value, System.Globalization.CultureInfo.InvariantCulture)
+				Size = (float)doc.Descendants("Size").First(),
+				Spacing = (float?)doc.Descendants("Spacing").FirstOrDefault() ?? 0
 			};
-		}
-
-		private static XElement FirstOrNull(XDocument doc, string name)
-		{
-			foreach (XElement e in doc.Descendants(name))
-				return e;
-			return null;
 		}
 
 		public Vector2 MeasureString(string text)
