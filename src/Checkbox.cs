@@ -118,8 +118,9 @@ namespace BrariTro.TextureMenu
 		}
 
 		/// <summary>
-		/// Fired when the Checked property is changed.
+		/// Fired when the Checked property is changed. Its handlers are not copied by Clone.
 		/// </summary>
+		[field: NonSerialized]
 		public event Action<Checkbox> CheckedChanged;
 
 		public override void Draw(SpriteBatch spriteBatch, Color tint)

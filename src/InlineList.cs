@@ -5,6 +5,7 @@ using System.Drawing.Design;
 using System.Linq;
 using System.Xml.Serialization;
 using BrariTro.Episode1.Levels;
+using BrariTro.TextureMenu.Configuration;
 using BrariTro.Util;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
@@ -59,7 +60,7 @@ public List<T> Options
 
 		[Category("Colors")]
 [XmlElement]
-		[Editor(typeof(ContentPathEditor), typeof(UITypeEditor))]
+		[Editor(typeof(ColorEditor), typeof(UITypeEditor))]
 [EditorBrowsable(EditorBrowsableState.Always)]
 public Color TextColor
 		{
@@ -69,7 +70,7 @@ public Color TextColor
 
 		[Category("Colors")]
 [XmlElement]
-		[Editor(typeof(ContentPathEditor), typeof(UITypeEditor))]
+		[Editor(typeof(ColorEditor), typeof(UITypeEditor))]
 [EditorBrowsable(EditorBrowsableState.Always)]
 public Color SelectionColor
 		{
@@ -279,6 +280,9 @@ public SoundItem SelectionSound
 			if (valChanged)
 			{
 				this.SelectedIndex = this.selIndex;
+				// The action's parameter follows the restored option, as it follows a change.
+				if (HasValues && Action != null && !IgnoreParam)
+					Action.Param = SelectedValue.ToString();
 			}
 		}
 

@@ -247,7 +247,9 @@ namespace BrariTro.TextureMenu
 		}
 		public void ActionPerformed()
 		{
-			ActionPerformed(MenuItems[SelectedItem]);
+			// A hidden item, such as the modal message box's button, runs nothing.
+			if (MenuItems[SelectedItem].Visible)
+				ActionPerformed(MenuItems[SelectedItem]);
 		}
 		public void ActionPerformed(AMenuItem mi)
 		{

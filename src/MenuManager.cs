@@ -577,7 +577,7 @@ namespace BrariTro.TextureMenu
 			}
 			if (relativeWidth != 1 || relativeHeight != 1)
 			{
-				foreach (var screen in this.Menus.Values)
+				foreach (var screen in this.Menus.Values.Concat(this.PopUps.Values))
 				{
 					screen.Resized(relativeWidth, relativeHeight, this);
 				}
@@ -603,7 +603,7 @@ namespace BrariTro.TextureMenu
 			}
 			if (relativeWidth != 1 || relativeHeight != 1)
 			{
-				foreach (var screen in this.Menus.Values)
+				foreach (var screen in this.Menus.Values.Concat(this.PopUps.Values))
 				{
 					screen.Resized(relativeWidth, relativeHeight, this);
 				}

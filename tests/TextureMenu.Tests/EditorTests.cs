@@ -51,8 +51,11 @@ namespace TextureMenu.Tests
 		{
 			var label = new Label();
 			var old = new Color(10, 20, 30, 40);
-			Answer(form => All(form).First(c => c.GetType() == typeof(Forms.Panel)).BackColor = System.Drawing.Color.FromArgb(200, 20, 30), "OK");
-			Assert.Equal(new Color(200, 20, 30), Edit(label, "TextColor", old));
+			foreach (var property in new[] { "TextColor", "SelectionColor" })
+			{
+				Answer(form => All(form).First(c => c.GetType() == typeof(Forms.Panel)).BackColor = System.Drawing.Color.FromArgb(200, 20, 30), "OK");
+				Assert.Equal(new Color(200, 20, 30), Edit(new InlineStringList(), property, old));
+			}
 			Answer(form => { }, "Cancel");
 			Assert.Equal(old, Edit(label, "TextColor", old));
 

@@ -109,6 +109,7 @@ namespace TextureMenu.Tests
 			host.Press(Keys.Down);
 			host.Press(Keys.Enter);
 			Assert.Equal("mid", list.SelectedValue);
+			Assert.Equal("mid", list.Action.Param);
 			host.Frames(host.Manager.MoveCoefficient);
 			host.Press(Keys.Escape);
 			host.Frames(host.Manager.MoveCoefficient);

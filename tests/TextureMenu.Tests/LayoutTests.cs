@@ -68,7 +68,8 @@ namespace TextureMenu.Tests
 		[Fact]
 		public void ResizeRescalesItemsLayersAndImages()
 		{
-			var host = new Host("<BackgroundLayers><BackgroundLayer Name='sky'><TexturePath>menu\\textbox_frame</TexturePath><MoveCoefficient>10</MoveCoefficient>" + Bounds(0, 0, 800, 480) + "</BackgroundLayer></BackgroundLayers>",
+			var host = new Host("<BackgroundLayers><BackgroundLayer Name='sky'><TexturePath>menu\\textbox_frame</TexturePath><MoveCoefficient>10</MoveCoefficient>" + Bounds(0, 0, 800, 480) + "</BackgroundLayer></BackgroundLayers>"
+				+ "<PopupPaths><Path>" + Save(Menu("Pop", Button("ok", 350, 300))) + "</Path></PopupPaths>",
 				Menu("One", Button("b", 100, 100), "<ImageItem Name='img' FitToSize='true'>" + Bounds(100, 200, 100, 50) + "<TexturePath>menu\\icon_info</TexturePath></ImageItem>"));
 			var mm = host.Manager;
 			var device = host.Game.GraphicsDevice;
@@ -80,12 +81,16 @@ namespace TextureMenu.Tests
 			Assert.Equal(2, MenuManager.ScaleY);
 			Assert.Equal(new Rectangle(200, 200, 200, 80), host.Item<Button>("b").Bounds);
 			Assert.Equal(new Rectangle(250, 400, 100, 100), host.Drawn.Single(d => d.Texture != null && d.Texture.Name == "menu\\icon_info").Rectangle);
+			Assert.Equal(new Rectangle(700, 600, 200, 80), host.Item<Button>("ok").Bounds);
+			Assert.Equal(new Rectangle(700, 540, 200, 80), host.Item<Button>("buttonMBox1").Bounds);
 
 			mm.Resizing(800, 480);
 			device.Viewport = new Viewport(0, 0, 800, 480);
 			host.Frame();
 			Assert.Equal(1, MenuManager.ScaleX);
 			Assert.Equal(new Rectangle(100, 100, 100, 40), host.Item<Button>("b").Bounds);
+			Assert.Equal(new Rectangle(350, 300, 100, 40), host.Item<Button>("ok").Bounds);
+			Assert.Equal(new Rectangle(350, 270, 100, 40), host.Item<Button>("buttonMBox1").Bounds);
 			Assert.Equal(new Point(800, 480), new Point(mm.BackgroundLayers[0].Bounds.Width, mm.BackgroundLayers[0].Bounds.Height));
 			Assert.Equal(new Rectangle(125, 200, 50, 50), host.Drawn.Single(d => d.Texture != null && d.Texture.Name == "menu\\icon_info").Rectangle);
 		}
@@ -96,6 +101,8 @@ namespace TextureMenu.Tests
 			var host = new Host("", Everything);
 			var menu = host.Current;
 			var batch = host.Manager.SpriteBatch;
+			int changes = 0;
+			host.Item<Checkbox>("c").CheckedChanged += c => changes++;
 			foreach (var item in menu.MenuItems.Cast<ADisplayable>().Concat(menu.InactiveItems).ToList())
 			{
 				var copy = item.Clone(host.Game.Content, host.Manager);
@@ -106,7 +113,10 @@ namespace TextureMenu.Tests
 				int drawn = host.Drawn.Count;
 				copy.Draw(batch, Color.White);
 				Assert.Equal(drawn * 2, host.Drawn.Count);
+				if (copy is Checkbox)
+					((Checkbox)copy).IsChecked = true;
 			}
+			Assert.Equal(0, changes);
 		}
 	}
 }

@@ -157,6 +157,10 @@ namespace TextureMenu.Tests
 			Assert.Contains("Wait", host.Texts);
 			Assert.DoesNotContain("OK", host.Texts);
 			Assert.Contains(host.Drawn, d => d.Texture != null && d.Texture.Name == "menu\\icon_warning");
+			host.Press(Keys.Enter);
+			Assert.True(mm.DisplayPopUp);
+			mm.HidePopup();
+			Assert.False(mm.DisplayPopUp);
 		}
 
 		[Fact]
