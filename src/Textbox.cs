@@ -154,6 +154,7 @@ namespace BrariTro.TextureMenu
 		public void EditAction()
 		{
 			editMode = !editMode;
+			keyboardResult = Guide.BeginShowKeyboardInput(PlayerIndex.One, string.Empty, string.Empty, Text, GetInputText, null);
 		}
 
 		public void Update(GameTime gt, MenuManager mm)

@@ -1,6 +1,6 @@
 // Stand-in for the XNA Framework (Microsoft.Xna.Framework.Audio, .Media and .GamerServices): no sound
 // device and no console keyboard. Plays are recorded, the media player keeps only its state, and the
-// keyboard's result carries the text it was given.
+// keyboard answers with the text SetKeyboardInput gave it, or else with its default text.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -61,13 +61,21 @@ namespace Microsoft.Xna.Framework.GamerServices
 			public bool IsCompleted { get { return true; } }
 		}
 
+		private static string input;
+
 		/// <summary>
-		/// The stand-in keyboard is answered at once with defaultText, and the callback runs.
+		/// Stand-in's input: the text the keyboard answers with from now on; null for its default text.
+		/// </summary>
+		public static void SetKeyboardInput(string text) { input = text; }
+
+		/// <summary>
+		/// The stand-in keyboard is answered at once with the text SetKeyboardInput gave it, or with
+		/// defaultText while none is given, and the callback runs.
 		/// </summary>
 		public static IAsyncResult BeginShowKeyboardInput(PlayerIndex player, string title, string description,
 			string defaultText, AsyncCallback callback, object state)
 		{
-			KeyboardResult result = new KeyboardResult { Text = defaultText, AsyncState = state };
+			KeyboardResult result = new KeyboardResult { Text = input ?? defaultText, AsyncState = state };
 			if (callback != null)
 				callback(result);
 			return result;

@@ -59,9 +59,9 @@ namespace TextureMenu.Tests
 		}
 
 		[Fact]
-		public void TextboxTypesEditsAndCutsUnselectedText()
+		public void TextboxTypesEditsCutsUnselectedTextAndTakesTheKeyboardsAnswer()
 		{
-			var host = new Host("", Menu("One", Button("b", 0, 100) + "<Textbox Name='t' MaxLength='9'>" + Bounds(0, 0, 46, 26) + "<Text>abcdef</Text></Textbox>"));
+			var host = new Host("", Menu("One", Button("b", 0, 100) + "<Textbox Name='t' MaxLength='8'>" + Bounds(0, 0, 46, 26) + "<Action Target='this' Method='EditAction' /><Text>abcde</Text></Textbox>"));
 			var box = host.Item<Textbox>("t");
 			host.Frame();
 			Assert.Equal(new[] { "b", "abcd" }, host.Texts);
@@ -70,7 +70,7 @@ namespace TextureMenu.Tests
 			host.Press(Keys.NumPad1);
 			host.Press(Keys.D2);
 			host.Press(Keys.E);
-			Assert.Equal("abcdefG12", box.Text);
+			Assert.Equal("abcdeG12", box.Text);
 			host.Press(Keys.Left);
 			host.Press(Keys.Left);
 			host.Press(Keys.Back);
@@ -78,14 +78,18 @@ namespace TextureMenu.Tests
 			host.Press(Keys.Delete);
 			host.Press(Keys.Right);
 			host.Press(Keys.Back);
-			Assert.Equal("abcde2", box.Text);
-			Assert.Contains("abcde2", host.Texts);
+			Assert.Equal("abcd2", box.Text);
+			Assert.Contains("abcd2", host.Texts);
 
-			var input = (AsyncCallback)Delegate.CreateDelegate(typeof(AsyncCallback), box, "GetInputText");
-			Guide.BeginShowKeyboardInput(PlayerIndex.One, "Name", "", " ", input, null);
-			Assert.Equal("abcde2", box.Text);
-			Guide.BeginShowKeyboardInput(PlayerIndex.One, "Name", "", "0123456789", input, null);
-			Assert.Equal("012345678", box.Text);
+			var answers = new[] { "Maverick", "   ", "Goose the great", null };
+			var texts = new[] { "Maverick", "Maverick", "Goose th", "Goose th" };
+			for (int i = 0; i < answers.Length; i++)
+			{
+				Guide.SetKeyboardInput(answers[i]);
+				host.Press(Keys.Enter);
+				Assert.Equal(texts[i], box.Text);
+				Assert.True(box.IsSelected);
+			}
 		}
 
 		[Fact]
