@@ -190,9 +190,10 @@ namespace BrariTro.TextureMenu
 		{
 			if (ContentLoaded)
 			{
-				// Dispose on a texture obtained from ContentManager.Load; a later LoadContent
-				// loads it again because ContentLoaded is cleared.
-				Texture.Dispose();
+				// The texture belongs to the content manager, which hands the same one to every
+				// load, so it is only let go; a later LoadContent takes it again because
+				// ContentLoaded is cleared.
+				Texture = null;
 				ContentLoaded = false;
 			}
 		}

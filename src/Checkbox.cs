@@ -167,8 +167,9 @@ namespace BrariTro.TextureMenu
 		{
 			if (ContentLoaded)
 			{
-				TextureChecked.Dispose();
-				TextureUnchecked.Dispose();
+				// Shared through the content manager, so only let go.
+				TextureChecked = null;
+				TextureUnchecked = null;
 				ContentLoaded = false;
 			}
 		}

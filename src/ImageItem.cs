@@ -87,8 +87,8 @@ public String TexturePath
 		{
 			if (ContentLoaded)
 			{
-				if (texture != null)
-					texture.Dispose();
+				// The content manager owns the texture, so it is only let go.
+				texture = null;
 				
 				ContentLoaded = false;
 			}

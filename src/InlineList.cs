@@ -327,8 +327,7 @@ public SoundItem SelectionSound
 
                 ContentLoaded = true;
 
-                // Subscribed only on the first load, so handlers are not added twice unless
-                // Dispose resets ContentLoaded.
+                // Subscribed on each load; Dispose takes them off again.
                 Owner.MenuActivated += Owner_MenuActivated;
                 Owner.MenuDeactivated += Owner_MenuDeactivated;
 			}
@@ -350,8 +349,11 @@ public SoundItem SelectionSound
 			{
 				if (SelectionSound != null)
 					SelectionSound.Dispose();
-				ArrowTexture.Dispose();
+				// Shared through the content manager, so only let go.
+				ArrowTexture = null;
 				ContentLoaded = false;
+				Owner.MenuActivated -= Owner_MenuActivated;
+				Owner.MenuDeactivated -= Owner_MenuDeactivated;
 			}
 		}
 	}

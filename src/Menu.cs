@@ -354,6 +354,9 @@ namespace BrariTro.TextureMenu
 				{
 					mi.Dispose();
 				}
+				foreach (ADisplayable item in InactiveItems)
+					item.Dispose();
+				SelectionTexture.Dispose();
 				// The sounds are optional and may be null; the empty catches let disposal go on
 				// either way.
 				try {

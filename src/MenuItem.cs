@@ -53,13 +53,13 @@ namespace BrariTro.TextureMenu
 
         public override void  Dispose()
         {
-            // The catch swallows failures such as null textures when Dispose runs before
-            // LoadContent.
+            // The textures come from the content manager, which hands them to every load, so they
+            // are only let go.
             try
             {
                 ContentLoaded = false;
-                Texture.Dispose();
-                HightlightTexture.Dispose();
+                Texture = null;
+                HightlightTexture = null;
             }
             catch { };
         }

@@ -312,8 +312,9 @@ namespace BrariTro.TextureMenu
 				}
 
 				ContentLoaded = true;
-				// The first loaded menu becomes the start screen. ActualMenu is still null at this
-				// point, so no slide animation runs.
+				// The first loaded menu becomes the start screen. ActualMenu is cleared first, also
+				// after a reload, so no slide animation runs and no old screen goes on the history.
+				ActualMenu = null;
 				NextMenu(Menus.Values.First().Name);
 				TouchPanel.EnabledGestures = GestureType.Flick | GestureType.Tap | GestureType.DoubleTap;
 			}
@@ -358,6 +359,7 @@ namespace BrariTro.TextureMenu
 			{
 				item.Dispose();
 			}
+			FadeTexture.Dispose();
 			ContentLoaded = false;
 		}
 
@@ -690,6 +692,7 @@ namespace BrariTro.TextureMenu
 
 		public void ReloadManager()
 		{
+			Dispose();
 			Displayables.Clear();
 			Menus.Clear();
 			PopUps.Clear();

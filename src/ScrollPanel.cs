@@ -90,7 +90,7 @@ namespace BrariTro.TextureMenu
 		{
 			// Fractions are carried in remainder so slow speeds still move; at 30 px/s and 16 ms
 			// per frame, 0.48 px accumulates and the first whole pixel moves on the third frame.
-			remainder += (float)Speed * (float)gt.ElapsedGameTime.Milliseconds / 1000f;
+			remainder += (float)Speed * (float)gt.ElapsedGameTime.TotalMilliseconds / 1000f;
 			int change = (int)remainder;
 			if (change == 0)
 				return;

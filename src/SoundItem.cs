@@ -83,11 +83,11 @@ namespace BrariTro.TextureMenu
 
 		public void Dispose()
 		{
-			// Effect is null when content never loaded, so any exception from disposing is
-			// swallowed.
+			// The content manager owns the sound and hands it to every load of its path, so it is
+			// only let go.
 			try
 			{
-				Effect.Dispose();
+				Effect = null;
 			}
 			catch
 			{ }

@@ -112,7 +112,8 @@ namespace BrariTro.TextureMenu
 		{
 			if (ContentLoaded)
 			{
-				Cursor.Dispose();
+				// Shared through the content manager, so only let go.
+				Cursor = null;
 				ContentLoaded = false;
 			}
 		}

@@ -65,7 +65,7 @@ namespace BrariTro.TextureMenu
             // than rows exist.
             for (int i = firstVisible; i < firstVisible + visibleCount && i < Options.Count; i++)
             {
-                var b = new Rectangle(Bounds.X, Bounds.Y + ((i - firstVisible) * ItemHeight), Bounds.Width, ItemHeight);
+                var b = new Rectangle(contentBounds.X, contentBounds.Y + ((i - firstVisible) * ItemHeight), contentBounds.Width, ItemHeight);
                 if (mm.MouseUpTest(b) || mm.TapTest(b))
                 {
                     // Clicking a row moves the selection by its distance from the current index so

@@ -16,6 +16,7 @@ namespace Microsoft.Xna.Framework.Audio
 		public static readonly List<string> Played = new List<string>();
 
 		public string Name { get; private set; }
+		public bool IsDisposed { get; private set; }
 
 		internal static SoundEffect FromWave(string path, string name)
 		{
@@ -26,11 +27,16 @@ namespace Microsoft.Xna.Framework.Audio
 
 		public bool Play(float volume, float pitch, float pan)
 		{
+			if (IsDisposed)
+				throw new ObjectDisposedException(Name);
 			Played.Add(Name);
 			return true;
 		}
 
-		public void Dispose() { }
+		public void Dispose()
+		{
+			IsDisposed = true;
+		}
 	}
 }
 

@@ -1,6 +1,7 @@
 // Stand-in for the XNA Framework (Microsoft.Xna.Framework.Content and TitleContainer): content is read
 // from plain files instead of compiled .xnb assets.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
@@ -35,14 +36,19 @@ namespace Microsoft.Xna.Framework.Content
 
 		public string RootDirectory { get; set; }
 
+		private readonly Dictionary<string, object> loaded = new Dictionary<string, object>();
+
 		/// <summary>
 		/// Reads an asset under RootDirectory: a Texture2D from a .png, a SpriteFont from a .spritefont
-		/// description, a SoundEffect from a .wav. A missing file throws.
+		/// description, a SoundEffect from a .wav. A missing file throws. As in XNA, an asset is read
+		/// once and the same object is handed to every later load of its name.
 		/// </summary>
 		public T Load<T>(string assetName)
 		{
-			string path = TitleContainer.Resolve(Path.Combine(RootDirectory, assetName));
 			object asset;
+			if (loaded.TryGetValue(assetName, out asset))
+				return (T)asset;
+			string path = TitleContainer.Resolve(Path.Combine(RootDirectory, assetName));
 			if (typeof(T) == typeof(Texture2D))
 			{
 				Texture2D texture = Texture2D.FromPng(path + ".png");
@@ -55,6 +61,7 @@ namespace Microsoft.Xna.Framework.Content
 				asset = SoundEffect.FromWave(path + ".wav", assetName);
 			else
 				throw new NotSupportedException(typeof(T).Name);
+			loaded[assetName] = asset;
 			return (T)asset;
 		}
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using BrariTro.TextureMenu;
 using Microsoft.Xna.Framework;
@@ -208,6 +209,11 @@ namespace TextureMenu.Tests
 			host.Press(Keys.Enter);
 			host.Press(Keys.Right);
 			Assert.Equal(new[] { "push", "click", "select" }, SoundEffect.Played);
+			// The content manager hands the reloaded menus the sounds it already holds.
+			host.Manager.ReloadManager();
+			host.Press(Keys.Down);
+			host.Press(Keys.Right);
+			Assert.Equal(new[] { "push", "click", "select", "click", "select" }, SoundEffect.Played);
 		}
 
 		[Fact]
@@ -236,7 +242,7 @@ namespace TextureMenu.Tests
 
 			Assert.Equal(new Color(128, 0, 0, 128), MenuHelper.CreateFillTexture(new Color(255, 0, 0, 128), mm).Data[0]);
 			Assert.Same(mm.NormalFont, MenuHelper.LoadFontOrDefault(host.Game.Content, " ", mm));
-			Assert.NotSame(mm.NormalFont, MenuHelper.LoadFontOrDefault(host.Game.Content, "menu\\fonts\\normal1", mm));
+			Assert.ThrowsAny<IOException>(() => MenuHelper.LoadFontOrDefault(host.Game.Content, "menu\\fonts\\none", mm));
 		}
 	}
 }

@@ -113,6 +113,9 @@ namespace TextureMenu.Tests
 				int drawn = host.Drawn.Count;
 				copy.Draw(batch, Color.White);
 				Assert.Equal(drawn * 2, host.Drawn.Count);
+				// The copy shares the content manager's textures, so disposing it leaves the original drawable.
+				copy.Dispose();
+				item.Draw(batch, Color.White);
 				if (copy is Checkbox)
 					((Checkbox)copy).IsChecked = true;
 			}

@@ -213,7 +213,11 @@ namespace TextureMenu.Tests
 			Assert.Empty(mm.Displayables);
 			Assert.False(go.ContentLoaded);
 			Assert.False(mm.BackgroundLayers[0].ContentLoaded);
-			Assert.True(mm.BackgroundLayers[0].Texture.IsDisposed);
+			// Loading again through the same content manager draws everything.
+			mm.LoadContent(host.Game.Content);
+			host.Frame();
+			Assert.Equal("menu\\textbox_frame", host.Drawn[0].Texture.Name);
+			Assert.Equal(new[] { "First", "go", "off" }, host.Texts);
 		}
 	}
 }

@@ -18,7 +18,8 @@ namespace TextureMenu.Tests
 			string file = Path.GetTempFileName();
 			collector.SaveXML(file);
 
-			var loaded = ModelCollector.Load(new Game().Content, null, file);
+			var content = new Game().Content;
+			var loaded = ModelCollector.Load(content, null, file);
 			Assert.Equal(2, loaded.Count);
 			Assert.Equal(ModelPresetType.Character, loaded["hero"].PresetType);
 			Assert.Equal(32, loaded["hero"].Preview.Width);
@@ -29,6 +30,11 @@ namespace TextureMenu.Tests
 			Assert.Null(loaded["level"].Preview);
 			Assert.Throws<InvalidOperationException>(() => loaded["nobody"]);
 			Assert.Equal("h", ModelCollector.Deserialize(file)["hero"].Param);
+			// Disposed and loaded again through the same content manager, the preset keeps usable textures.
+			loaded["hero"].Dispose();
+			loaded["hero"].LoadContent(content, null);
+			Assert.False(loaded["hero"].Preview.IsDisposed);
+			Assert.False(loaded["hero"]["body"].Texture.IsDisposed);
 		}
 	}
 }

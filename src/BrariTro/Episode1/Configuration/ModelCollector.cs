@@ -151,7 +151,8 @@ public string Path
 			// harmless.
 			if (ContentLoaded)
 			{
-				this.Texture.Dispose();
+				// The content manager owns the texture and hands it to every load of its path.
+				this.Texture = null;
 				ContentLoaded = false;
 			}
 		}
@@ -281,8 +282,7 @@ public string Path
 		{
 			if (ContentLoaded)
 			{
-				if (Preview != null)
-					Preview.Dispose();
+				preview = null;
 
 				Textures.ForEach(itm => itm.Dispose());
 				ContentLoaded = false;
