@@ -693,10 +693,6 @@ namespace BrariTro.TextureMenu
 		public void ReloadManager()
 		{
 			Dispose();
-			Displayables.Clear();
-			Menus.Clear();
-			PopUps.Clear();
-			ContentLoaded = false;
 			LoadContent(loader);
 			// After a reload the content is back at its base size, so the rescale is measured from
 			// BaseWidth and BaseHeight to the current viewport.
