@@ -21,7 +21,7 @@ namespace BrariTro.TextureMenu
 		[NonSerialized]
 		private Texture2D Cursor;
 		[NonSerialized]
-		private Texture2D Farme;
+		private Texture2D Frame;
 
 		private string _fontPath;
 		[Category("Path")]
@@ -77,7 +77,7 @@ namespace BrariTro.TextureMenu
 				// Text must be non-null here; the cursor starts at the end of the text.
 				cursorPosition = Text.Length;
 				Cursor = loader.Load<Texture2D>(@"menu\textbox_cursor");
-				Farme = loader.Load<Texture2D>(@"menu\textbox_frame");
+				Frame = loader.Load<Texture2D>(@"menu\textbox_frame");
 				font = MenuHelper.LoadFontOrDefault(loader, FontPath, mm);
 				ContentLoaded = true;
 			}
@@ -124,7 +124,7 @@ namespace BrariTro.TextureMenu
 				MenuHelper.DrawBorder(spriteBatch, this.Bounds, this.Owner.SelectedItemBackground, 4);
 			// The text area sits 3 pixels inside the frame on each side.
 			Rectangle textBounds = new Rectangle(this.Bounds.X + 3, this.Bounds.Y + 3, this.Bounds.Width - 6, this.Bounds.Height - 6);
-			spriteBatch.Draw(Farme, Bounds, tint);
+			spriteBatch.Draw(Frame, Bounds, tint);
 			if (this.IsSelected)
 			{
 				// Text may have shrunk since the cursor was placed, so the index is clamped before
