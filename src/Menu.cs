@@ -209,20 +209,20 @@ namespace BrariTro.TextureMenu
 			if (!IgnoreNavigation) {
 				// Back is checked before movement and activation, and it returns at once so no
 				// item updates or tap tests run on a menu that is being left.
-				if ( mm.HitTest(Keys.Escape, 0x15) || mm.HitTest(Buttons.Back, 0x15) ) {
+				if ( mm.HitTest(Keys.Escape, 21) || mm.HitTest(Buttons.Back, 21) ) {
 					mm.Back();
 					return;
-				} else if (mm.HitTest(Keys.Down, 0x15) ||
-				           mm.HitTest(Buttons.DPadDown, 0x15) ||
-				           mm.HitTest(Buttons.RightThumbstickDown, 0x15)) {
+				} else if (mm.HitTest(Keys.Down, 21) ||
+				           mm.HitTest(Buttons.DPadDown, 21) ||
+				           mm.HitTest(Buttons.RightThumbstickDown, 21)) {
 					NextItem();
-				} else if (mm.HitTest(Keys.Up, 0x15) ||
-				           mm.HitTest(Buttons.DPadUp, 0x15) ||
-				           mm.HitTest(Buttons.RightThumbstickUp, 0x15)) {
+				} else if (mm.HitTest(Keys.Up, 21) ||
+				           mm.HitTest(Buttons.DPadUp, 21) ||
+				           mm.HitTest(Buttons.RightThumbstickUp, 21)) {
 					PreviousItem();
-				} else if (mm.HitTest(Keys.Enter, 0x3D)||
-				    mm.HitTest(Buttons.Start, 0x3D)||
-				    mm.HitTest(Buttons.A, 0x3D)) {
+				} else if (mm.HitTest(Keys.Enter, 61)||
+				    mm.HitTest(Buttons.Start, 61)||
+				    mm.HitTest(Buttons.A, 61)) {
 					// Returning skips the per-item update and tap checks for this frame once an
 					// action has run.
 					ActionPerformed();
