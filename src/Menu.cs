@@ -171,7 +171,7 @@ namespace BrariTro.TextureMenu
 
 				// Only the alpha of SelectedItemBackground goes into the texture, which stays
 				// white; its colour has to come from the tint used when drawing.
-				SelectionTexture = MenuHelper.CreateFillTexture((byte)SelectedItemBackground.A, mm.GraphicsDevice);
+				SelectionTexture = MenuHelper.CreateFillTexture(SelectedItemBackground.A, mm.GraphicsDevice);
 
 				ContentLoaded = true;
 

@@ -50,7 +50,7 @@ namespace BrariTro.TextureMenu
 
 		public static Texture2D CreateFillTexture(byte alpha, GraphicsDevice device)
 		{
-			return CreateFillTexture(new Color(255,255,255,(int)alpha),device);
+			return CreateFillTexture(new Color(255,255,255,alpha),device);
 		}
 		public static Texture2D CreateFillTexture(Color fillColor, GraphicsDevice device)
 		{

@@ -90,7 +90,7 @@ namespace BrariTro.TextureMenu
 		{
 			// Fractions are carried in remainder so slow speeds still move; at 30 px/s and 16 ms
 			// per frame, 0.48 px accumulates and the first whole pixel moves on the third frame.
-			remainder += (float)Speed * (float)gt.ElapsedGameTime.TotalMilliseconds / 1000f;
+			remainder += Speed * (float)gt.ElapsedGameTime.TotalMilliseconds / 1000f;
 			int change = (int)remainder;
 			if (change == 0)
 				return;
@@ -128,13 +128,13 @@ namespace BrariTro.TextureMenu
 			// 1.25 to 13.
 			if (Direction == ScrollDirection.UpDown || Direction == ScrollDirection.DownUp)
 			{
-				Start = (int)Math.Ceiling((double)ratioY * Start);
-				End = (int)Math.Ceiling((double)ratioY * End);
+				Start = (int)Math.Ceiling(ratioY * Start);
+				End = (int)Math.Ceiling(ratioY * End);
 			}
 			else
 			{
-				Start = (int)Math.Ceiling((double)ratioX * Start);
-				End = (int)Math.Ceiling((double)ratioX * End);
+				Start = (int)Math.Ceiling(ratioX * Start);
+				End = (int)Math.Ceiling(ratioX * End);
 			}
 			foreach (ADisplayable label in Items)
 			{

@@ -133,7 +133,7 @@ namespace BrariTro.TextureMenu
 					cursorPosition = Text.Length;
 				MenuHelper.DrawText(spriteBatch, font, Text, TextColor, textBounds, TextAlignment.Left, Resizable);
 				// Cursor x is the measured width of the text before it, scaled to screen size.
-				int xPos = (int)Math.Ceiling((float)font.MeasureString(Text.Substring(0, cursorPosition)).X * MenuManager.ScaleY);
+				int xPos = (int)Math.Ceiling(font.MeasureString(Text.Substring(0, cursorPosition)).X * MenuManager.ScaleY);
 				spriteBatch.Draw(Cursor, new Rectangle(textBounds.X + xPos, textBounds.Y, (int)(Cursor.Width * MenuManager.ScaleX), textBounds.Height), tint);
 			}
 			else
