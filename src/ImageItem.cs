@@ -141,11 +141,10 @@ public String TexturePath
 
 		public override void Draw(SpriteBatch spriteBatch, Color tint)
 		{
-			var alp = Alpha;
-			if (alp != null)
+			if (Alpha != null)
 			{
 				// A set Alpha replaces only the tint's alpha, leaving its colour.
-				tint.A = alp.Value;
+				tint.A = Alpha.Value;
 			}
 
 

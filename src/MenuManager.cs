@@ -334,11 +334,11 @@ namespace BrariTro.TextureMenu
 			dict.Add(menu.Name, menu);
 			foreach (AMenuItem m in menu.MenuItems)
 			{
-				(Displayables).Add(m.Name, m);
+				Displayables.Add(m.Name, m);
 			}
 			foreach (ADisplayable m in menu.InactiveItems)
 			{
-				(Displayables).Add(m.Name, m);
+				Displayables.Add(m.Name, m);
 			}
 		}
 
@@ -711,9 +711,8 @@ namespace BrariTro.TextureMenu
 		/// <returns></returns>
 		public static MenuManager Load(Stream input, Game game, GraphicsDevice graphicsDevice, SpriteBatch spriteBatch, ContentManager loader)
 		{
-			MenuManager menu = null;
 			XmlSerializer sxml = new XmlSerializer(typeof(MenuManager));
-			menu = sxml.Deserialize(input) as MenuManager;
+			MenuManager menu = sxml.Deserialize(input) as MenuManager;
 			menu.Game = game;
 			menu.GraphicsDevice = graphicsDevice;
 			menu.SpriteBatch = spriteBatch;

@@ -32,8 +32,7 @@ namespace BrariTro.TextureMenu.Configuration
 			// Distinct collapses overloads, since only the method name is offered.
 			var query = tp.GetMethods().Where(itm => itm.IsPublic).Select(itm=>itm.Name).Distinct().ToArray();
 			
-			var svCollection = new StandardValuesCollection(query);
-			return svCollection;
+			return new StandardValuesCollection(query);
 		}
 
 		public override bool GetStandardValuesExclusive(ITypeDescriptorContext context)
