@@ -63,7 +63,7 @@ namespace BrariTro.Episode1.Configuration
 		/// <summary>
 		/// Loads a ModelCollector from xml serialized file and initializes its content using loader.
 		/// </summary>
-		public static ModelCollector Load(ContentManager loader, MenuManager mm, string path = @"Configuration\ModelCollector.xml")
+		public static ModelCollector Load(ContentManager loader, MenuManager mm, string path = FILENAME)
 		{
 			var result = Deserialize(path);
 			// Content is loaded right after deserializing, so presets returned by Load already
