@@ -372,14 +372,14 @@ namespace BrariTro.TextureMenu
 			FinalizeUpdate();
 		}
 
-		public bool HitTest(Keys key, int c)
+		public bool HitTest(Keys key, int repeatCycles)
 		{
 			if (ActualKeyboardState.IsKeyDown(key))
 			{
-				// Edge-triggered: this fires once per press, then repeats only after more than c
-				// update cycles while the key is held. Any hit resets the shared counter, so all
-				// keys and buttons share one repeat timer.
-				if (!LastKeyboardState.IsKeyDown(key) || cycles > c)
+				// Edge-triggered: this fires once per press, then repeats only after more than
+				// repeatCycles update cycles while the key is held. Any hit resets the shared counter,
+				// so all keys and buttons share one repeat timer.
+				if (!LastKeyboardState.IsKeyDown(key) || cycles > repeatCycles)
 				{
 					cycles = 0;
 					return true;
@@ -388,11 +388,11 @@ namespace BrariTro.TextureMenu
 			return false;
 		}
 
-		public bool HitTest(Buttons key, int c)
+		public bool HitTest(Buttons key, int repeatCycles)
 		{
 			if (ActualGamepadState.IsButtonDown(key))
 			{
-				if (!LastGamepadState.IsButtonDown(key) || cycles > c)
+				if (!LastGamepadState.IsButtonDown(key) || cycles > repeatCycles)
 				{
 					cycles = 0;
 					return true;
