@@ -94,15 +94,15 @@ namespace BrariTro.TextureMenu
                 MenuHelper.DrawBorder(spriteBatch, Bounds, Owner.SelectedItemBackground, 5);
             }
             spriteBatch.Draw(backgroundTexture, Bounds, tint);
-            var _pos = new Vector2(contentBounds.X, contentBounds.Y);
+            var rowPosition = new Vector2(contentBounds.X, contentBounds.Y);
             for (int i = firstVisible; i < firstVisible + visibleCount && i < Options.Count; i++)
             {
                 if (i == SelectedIndex)
                 {
-                    spriteBatch.Draw(selection, new Rectangle((int)_pos.X, (int)_pos.Y, contentBounds.Width, ItemHeight), tint);
+                    spriteBatch.Draw(selection, new Rectangle((int)rowPosition.X, (int)rowPosition.Y, contentBounds.Width, ItemHeight), tint);
                 }
-                spriteBatch.DrawString(font, Options[i], _pos, TextColor, 0f, Vector2.Zero, (float)MenuManager.ScaleY, SpriteEffects.None, 0f);
-                _pos.Y += ItemHeight;
+                spriteBatch.DrawString(font, Options[i], rowPosition, TextColor, 0f, Vector2.Zero, (float)MenuManager.ScaleY, SpriteEffects.None, 0f);
+                rowPosition.Y += ItemHeight;
             }
 
         }
