@@ -7,7 +7,7 @@ using Microsoft.Xna.Framework.Graphics;
 namespace BrariTro.TextureMenu
 {
 	/// <summary>
-	/// Single-color rectangle. One color it is.
+	/// Single-color rectangle.
 	/// </summary>
 	[Serializable]
 	public class ColorRectangle : ADisplayable

@@ -30,7 +30,7 @@ namespace BrariTro.TextureMenu
         protected Rectangle nextItemBounds;
 
         /// <summary>
-        /// protected
+        /// Inset of the content (list rows, preset preview) from the bounds on every side.
         /// </summary>
         protected Point offset = new Point(5, 5);
         protected int allowHDrag = 0;
