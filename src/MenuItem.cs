@@ -55,13 +55,9 @@ namespace BrariTro.TextureMenu
         {
             // The textures come from the content manager, which hands them to every load, so they
             // are only let go.
-            try
-            {
-                ContentLoaded = false;
-                Texture = null;
-                HightlightTexture = null;
-            }
-            catch { };
+            ContentLoaded = false;
+            Texture = null;
+            HightlightTexture = null;
         }
 
         public override void Draw(SpriteBatch spriteBatch, Color tint)

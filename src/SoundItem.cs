@@ -85,12 +85,7 @@ namespace BrariTro.TextureMenu
 		{
 			// The content manager owns the sound and hands it to every load of its path, so it is
 			// only let go.
-			try
-			{
-				Effect = null;
-			}
-			catch
-			{ }
+			Effect = null;
 		}
 	}
 }
